@@ -1,0 +1,74 @@
+using System;
+using System.Drawing;
+using System.ComponentModel;
+using System.Windows.Forms;
+
+namespace HostSonar
+{
+	/// <summary>
+	/// Empty 300x300 window with no controls.
+	/// </summary>
+	public class DummyForm : System.Windows.Forms.Form
+	{
+		private System.ComponentModel.Container components = null;
+
+		public DummyForm()
+		{
+			try{
+            
+				InitializeComponent();
+			}
+			catch{
+				// The half-built form is disposed before the exception is rethrown, so its handle
+				// and components are not left for finalization.
+				base.Dispose(true);
+				throw;
+			}
+		}
+
+		protected override void Dispose( bool disposing )
+		{
+			if( disposing )
+			{
+				try
+				{
+					ReleaseComponents();
+				}
+				finally
+				{
+					// In finally, so the base form is disposed even if releasing the components
+					// throws.
+					base.Dispose( disposing );
+				}
+			}
+			else
+				base.Dispose( disposing );
+		}
+		private void ReleaseComponents(){
+			if(components != null)
+			{
+				System.IDisposable disposable = components as System.IDisposable;
+				if(disposable != null)
+				{
+					disposable.Dispose();
+				}
+			}
+		}
+		#region Windows フォーム デザイナで生成されたコード
+		/// <summary>
+		/// デザイナ サポートに必要なメソッドです。
+		/// このメソッドの内容をコード エディタで変更しないでください。
+		/// </summary>
+		private void InitializeComponent()
+		{
+			this.components = new System.ComponentModel.Container() ;
+            System.Drawing.Size sz = new System.Drawing.Size(300, 300);
+            this.Size = sz;
+			this.Text = "DummyForm";
+            System.Windows.Forms.Padding pd = new System.Windows.Forms.Padding(0);
+            this.Padding = pd;
+			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+		}
+		#endregion
+	}
+}
