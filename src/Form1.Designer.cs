@@ -730,7 +730,7 @@ namespace HostSonar
                     mh = GetAryHost(listView1.Items[indx].Text);
                     unsafe
                     {
-                        String str_ip = Module1.mv(&mh.host->system_info.name[0]);
+                        String str_ip = mh.GetIP();
                         if (mh.Set(imageList1, my_icon, GetIPList(true, mh.GetIP()), (GetHostList())) == true)
                         {
                             my_icon = mh.GetIconList();
@@ -738,10 +738,10 @@ namespace HostSonar
                             HostListUpdate(mh, mh.GetIP());
                             ListViewUpdate(mh.GetIP(), indx, mh.GetIconIndex(0));
                             MySetInfomation(indx);
-                            if (str_ip != Module1.mv(&mh.host->system_info.name[0]))
+                            if (str_ip != mh.GetIP())
                             {
                                 str = System.Windows.Forms.Application.ExecutablePath;
-                                str = str.Substring(0, str.LastIndexOf("\\")) + "\\HostSonar.ini";
+                                str = Path.Combine(Path.GetDirectoryName(str), "HostSonar.ini");
                                 MyIO mi = new MyIO();
                                 mi.ClearSaveIniFile(str_ip, str);
                                 ((IDisposable)(object)(mi)).Dispose();
@@ -777,7 +777,7 @@ namespace HostSonar
                     }
 
                     str = System.Windows.Forms.Application.ExecutablePath;
-                    str = str.Substring(0, str.LastIndexOf("\\")) + "\\HostSonar.ini";
+                    str = Path.Combine(Path.GetDirectoryName(str), "HostSonar.ini");
 
                     //クリアすると削除時に対象の数が減るので、後ろから
                     for (i = listView1.Items.Count - 1; i >= 0; i--)
@@ -949,7 +949,7 @@ namespace HostSonar
                                 }
                             }
                         }
-                        listView1.Items[i].ImageIndex = mh.host->image_num;
+                        listView1.Items[i].ImageIndex = mh.host->nIconNow;
                     }
                 }
             }
@@ -1185,7 +1185,7 @@ namespace HostSonar
             sec = "HOSTSONAR";
 
             str = System.Windows.Forms.Application.ExecutablePath;
-            str = str.Substring(0, str.LastIndexOf("\\")) + "\\HostSonar.ini";
+            str = Path.Combine(Path.GetDirectoryName(str), "HostSonar.ini");
             my_option->t_bar_flg = MyConvStoB(mi.GetIniData(sec, "TASKTRAY", (str), ("1")));
             my_option->win_labelposmemory_flg = MyConvStoB(mi.GetIniData(sec, "RECWPOS", (str), ("0")));
             my_option->win_sizelabelmemory_flg = MyConvStoB(mi.GetIniData(sec, "RECWSIZE", (str), ("0")));
@@ -1239,7 +1239,7 @@ namespace HostSonar
             mi = new MyIO();
             sec = "HOSTSONAR";
             str = System.Windows.Forms.Application.ExecutablePath;
-            str = str.Substring(0, str.LastIndexOf("\\")) + "\\HostSonar.ini";
+            str = Path.Combine(Path.GetDirectoryName(str), "HostSonar.ini");
             mi.SetSaveIniFile(sec, "TASKTRAY", MyConvBtoN(my_option->t_bar_flg), str);
             mi.SetSaveIniFile(sec, "RECWPOS", MyConvBtoN(my_option->win_labelposmemory_flg), str);
             mi.SetSaveIniFile(sec, "RECWSIZE", MyConvBtoN(my_option->win_sizelabelmemory_flg), str);
@@ -1384,6 +1384,9 @@ namespace HostSonar
         {
             Brush black = null;
             String str = null;
+            //第一列目はlstvProperty_DrawItemで描画済み
+            if (e.ColumnIndex == 0)
+                return;
             e.DrawBackground();
             if (((ListView)sender).Items[e.ItemIndex].SubItems.Count > 1)
             {

@@ -192,7 +192,6 @@ namespace HostSonar
 			// 
 			// button1
 			// 
-			this.button1.DialogResult = System.Windows.Forms.DialogResult.OK;
 			this.button1.Location = new System.Drawing.Point(412, 207);
 			this.button1.Name = "button1";
 			this.button1.Size = new System.Drawing.Size(78, 32);
@@ -246,17 +245,18 @@ namespace HostSonar
 		//設定ボタン処理
 		private void button1_Click(object sender, System.EventArgs e)
 		{
-			// The designer gives button1 DialogResult.OK, so the dialog closes unless this handler
-			// resets it. If both the list and the body are empty, the dialog closes with OK and no
-			// error is shown.
+			// The result is set only after the checks, because under Mono setting it on a modal
+			// form closes the form at once. If both the list and the body are empty, the dialog
+			// closes with OK and no error is shown.
 			if (!NotEntryCheck()) {
-				// When only some input is given, a failed check sets None so the dialog stays open
-				// for correction.
+				// When only some input is given, a failed check leaves the dialog open for
+				// correction.
 				if (!CheckMessage()) {
 					//画面を閉じない
-					DialogResult = DialogResult.None;
+					return;
 				}
 			}
+			DialogResult = DialogResult.OK;
 		}
 		//キャンセルボタン処理
 		private void button2_Click(object sender, System.EventArgs e) {
@@ -462,14 +462,14 @@ namespace HostSonar
 			else {
 				//'%'で切り出す
 				str_o = new string[]{"%"};
-				ip_str = textBox1.Text.Split(str_o);
+				ip_str = textBox1.Text.Split(str_o, StringSplitOptions.None);
                     
 				//':'でブロックに切り出す
 				str_c = new string[]{":"};
 				// This branch reads textBox1.Text, not strIP. "fe80::1" splits into
 				// {"fe80","","1"}, which is one empty block and passes. More than one empty block
 				// before the last one fails.
-				str_token1 = textBox1.Text.Split(str_c);
+				str_token1 = textBox1.Text.Split(str_c, StringSplitOptions.None);
 				//８ブロック以下か？（１〜８ブロック)
 				if (str_token1.Length<=8) {
 					ai=0;
@@ -572,15 +572,41 @@ namespace HostSonar
 			bIPv6_flg = flg;
 		}
 
+		//送信先リストを設定する("アドレス,1"はチェックあり、"アドレス,0"はなし)
+		public void SetDestList(string[] asList) {
+			checkedListBox1.Items.Clear();
+			foreach (string s in asList) {
+				string[] asDest = s.Split(',');
+				checkedListBox1.Items.Add(asDest[0], asDest[1] == "1");
+			}
+		}
+
+		//送信先リストを取得する(SetDestListと同じ形式)
+		public string[] GetDestList() {
+			string[] asList = new string[checkedListBox1.Items.Count];
+			for (int i = 0; i < asList.Length; i++) {
+				asList[i] = checkedListBox1.Items[i] + (checkedListBox1.GetItemChecked(i) ? ",1" : ",0");
+			}
+			return asList;
+		}
+
+		//本文を設定する
+		public void SetMessage(string str) {
+			textBox2.Text = str;
+		}
+
+		//本文を取得する
+		public string GetMessage() {
+			return textBox2.Text;
+		}
+
 		//ホットキー押下に応答する
 		private void MessageSetting_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e) {
 			//Enter押下
 			if (e.KeyCode==Keys.Return) {
-				// Enter inside the multiline body inserts a new line. Elsewhere it sets OK first,
-				// so button1_Click can reset the result to None if validation fails. KeyPreview
-				// lets the form see the key before any control does.
+				// Enter inside the multiline body inserts a new line. Elsewhere it runs the OK
+				// button's checks. KeyPreview lets the form see the key before any control does.
 				if (textBox2.Focused == false) {
-					DialogResult = DialogResult.OK;
 					button1_Click(sender, e);
 				}
 			}

@@ -12,10 +12,10 @@ namespace HostSonar
 	[StructLayout(LayoutKind.Explicit)]
 	public unsafe struct MyHostStruct {
 		/// <summary>
-		/// The explicit offsets assume 4-byte pointers. With 8-byte pointers this field would
-		/// overlap nPingType.
+		/// Offset 32 starts a free slot of 12 bytes, so this field overlaps no other field with
+		/// 4-byte or 8-byte pointers.
 		/// </summary>
-		[FieldOffset(0)]   public void* sHostAddress;		//リモートホストのアドレス(IPv6対応)
+		[FieldOffset(32)]  public void* sHostAddress;		//リモートホストのアドレス(IPv6対応)
 		[FieldOffset(4)]   public int nPingType;			//Ping種別
 		[FieldOffset(8)]   public int nMonitorInterval;		//監視間隔
 		[FieldOffset(12)]  public int nTimeMonitoring;		//正常時のサイクル

@@ -71,7 +71,7 @@ namespace HostSonar
     
 		public MyIO()
 		{
-			
+			InitIniVariable();
 		}
 
 
@@ -93,7 +93,7 @@ namespace HostSonar
 				// test. This offset must follow any change to the struct layout.
 				temp2 = *( MyHostStruct**)((byte*)temp + 132) ; //次のリスト位置へ
 
-				if ( Module1.mv(&temp->mHostName) == sHostName){
+				if ( Module1.mv(temp->sHostAddress) == sHostName){
 					ret = temp ;
 					sw = false ;
 
@@ -113,7 +113,7 @@ namespace HostSonar
 		
 		
 		[return: MarshalAs( UnmanagedType.U1)]
-		private bool IPAddressCheck( string sIP, int nICMP)
+		internal bool IPAddressCheck( string sIP, int nICMP)
 		{
 			string[] temp = null ;
 			string[] temp2 = null;
@@ -139,18 +139,18 @@ namespace HostSonar
 			else{
 				temp = new string[ 1] ;
 				temp[0] = "%";
-				// Any other nICMP is IPv6. Only the text after the first '%' is examined.
+				// Any other nICMP is IPv6. Only the text before the first '%' is examined.
 				temp2 = sIP.Split(temp, StringSplitOptions.None) ;
 			
 				temp3[0] = ":";
-				temp4 = temp2[1].Split(temp3, StringSplitOptions.None) ;
+				temp4 = temp2[0].Split(temp3, StringSplitOptions.None) ;
 				// At most 8 colon-separated groups, e.g. "fe80::1" gives "fe80", "", "1".
 				if ( temp4.Length <= 8 ){
 
 					j = 0 ;
-					// At most one empty group is allowed before the last one, so "::" may appear
-					// once. A trailing empty group is not counted.
-					for ( i= 0 ; i < temp4.Length-1 ; i ++)
+					// At most one empty group is allowed between the first and the last one, so "::"
+					// may appear once. A leading or trailing empty group is not counted.
+					for ( i= 1 ; i < temp4.Length-1 ; i ++)
 					{
 						if ( temp4[i] == string.Empty){
 							j ++ ;
