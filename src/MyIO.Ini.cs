@@ -168,7 +168,7 @@ namespace HostSonar
 			return new string[] { sSMTPServer, sPortNum_SMTP, sSender, sDestination_1, sDestination_2, sDestination_3, sTitle };
 		}
 
-		//ホストの監視情報をiniファイルから読み込む(キーが無ければ構造体の値のまま)
+		//ホストの監視情報をiniファイルから読み込む(数値のキーが無ければ構造体の値のまま)
 		public unsafe void GetHostData(MyHostStruct* host, string sHostName, string sPath)
 		{
 			int nIcon = host->nIconNormal / 3;
