@@ -70,9 +70,11 @@ namespace HostSonar
 		public string[] GetIniSectionNames(string sPath)
 		{
 			List<string> names = new List<string>();
+			string name;
 			foreach (string line in ReadIniFile(sPath)) {
-				if (GetSectionName(line) != null) {
-					names.Add(GetSectionName(line));
+				name = GetSectionName(line);
+				if (name != null) {
+					names.Add(name);
 				}
 			}
 			return names.ToArray();
