@@ -100,11 +100,11 @@ namespace HostSonar
 			return lv;
 		}
 
-		//プロパティを1行追加する
+		//プロパティを1行追加する(値とアイコンは項目に、名前は2列目に)
 		private void AddProperty(ListView lv, string sName, string sValue, int nIcon)
 		{
-			ListViewItem item = lv.Items.Add(sName);
-			item.SubItems.Add(sValue);
+			ListViewItem item = lv.Items.Add(sValue);
+			item.SubItems.Add(sName);
 			item.ImageIndex = nIcon;
 		}
 

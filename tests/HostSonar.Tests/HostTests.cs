@@ -69,7 +69,7 @@ namespace HostSonar.Tests
 				Assert.Equal(30, interval);
 				Assert.Equal("127.0.0.2", list.Items[0].Text);
 				Assert.Equal(0, list.Items[0].ImageIndex);
-				Assert.Equal("127.0.0.2", Get<ListView>(f, "lstvProperty").Items[0].SubItems[1].Text);
+				Assert.Equal("127.0.0.2", Get<ListView>(f, "lstvProperty").Items[0].Text);
 				f.Close();
 			});
 			Assert.Null(IniData("127.0.0.1", "PING_DISTANCE"));
@@ -111,9 +111,10 @@ namespace HostSonar.Tests
 				ListView pane = Get<ListView>(f, "lstvProperty");
 				string[] names = new string[pane.Items.Count], values = new string[pane.Items.Count];
 				for (int i = 0; i < names.Length; i++) {
-					names[i] = pane.Items[i].Text;
-					values[i] = pane.Items[i].SubItems[1].Text;
+					names[i] = pane.Items[i].SubItems[1].Text;
+					values[i] = pane.Items[i].Text;
 				}
+				Assert.Equal(new[] { "アドレス", "IPバージョン", "監視間隔", "タイムアウト", "送信回数", "状態", "メッセージ表示", "関連プログラム", "メッセージ送信", "メール送信" }, names);
 				Assert.Equal("::1", values[Array.IndexOf(names, "アドレス")]);
 				Assert.Equal("IPv6", values[Array.IndexOf(names, "IPバージョン")]);
 				Assert.Equal("700ms", values[Array.IndexOf(names, "タイムアウト")]);
