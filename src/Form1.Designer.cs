@@ -740,7 +740,8 @@ namespace HostSonar
                             MySetInfomation(indx);
                             if (str_ip != mh.GetIP())
                             {
-                                str = MyIO.GetIniPath();
+                                str = System.Windows.Forms.Application.ExecutablePath;
+                                str = Path.Combine(Path.GetDirectoryName(str), "HostSonar.ini");
                                 MyIO mi = new MyIO();
                                 mi.ClearSaveIniFile(str_ip, str);
                                 ((IDisposable)(object)(mi)).Dispose();
@@ -775,7 +776,8 @@ namespace HostSonar
                         }
                     }
 
-                    str = MyIO.GetIniPath();
+                    str = System.Windows.Forms.Application.ExecutablePath;
+                    str = Path.Combine(Path.GetDirectoryName(str), "HostSonar.ini");
 
                     //クリアすると削除時に対象の数が減るので、後ろから
                     for (i = listView1.Items.Count - 1; i >= 0; i--)
@@ -1182,7 +1184,8 @@ namespace HostSonar
             mi = new MyIO();
             sec = "HOSTSONAR";
 
-            str = MyIO.GetIniPath();
+            str = System.Windows.Forms.Application.ExecutablePath;
+            str = Path.Combine(Path.GetDirectoryName(str), "HostSonar.ini");
             my_option->t_bar_flg = MyConvStoB(mi.GetIniData(sec, "TASKTRAY", (str), ("1")));
             my_option->win_labelposmemory_flg = MyConvStoB(mi.GetIniData(sec, "RECWPOS", (str), ("0")));
             my_option->win_sizelabelmemory_flg = MyConvStoB(mi.GetIniData(sec, "RECWSIZE", (str), ("0")));
@@ -1235,7 +1238,8 @@ namespace HostSonar
             str = null;
             mi = new MyIO();
             sec = "HOSTSONAR";
-            str = MyIO.GetIniPath();
+            str = System.Windows.Forms.Application.ExecutablePath;
+            str = Path.Combine(Path.GetDirectoryName(str), "HostSonar.ini");
             mi.SetSaveIniFile(sec, "TASKTRAY", MyConvBtoN(my_option->t_bar_flg), str);
             mi.SetSaveIniFile(sec, "RECWPOS", MyConvBtoN(my_option->win_labelposmemory_flg), str);
             mi.SetSaveIniFile(sec, "RECWSIZE", MyConvBtoN(my_option->win_sizelabelmemory_flg), str);
