@@ -737,7 +737,8 @@ namespace HostSonar
                             HostImageUpdate(mh.GetImageList());
                             HostListUpdate(mh, mh.GetIP());
                             ListViewUpdate(mh.GetIP(), indx, mh.GetIconIndex(0));
-                            MySetInfomation(indx);
+                            //並べ替えで位置が変わるので、アドレスから探し直す
+                            MySetInfomation(GetListViewByIP(mh.GetIP()));
                             if (str_ip != mh.GetIP())
                             {
                                 str = System.Windows.Forms.Application.ExecutablePath;

@@ -466,15 +466,15 @@ namespace HostSonar
                     
 				//':'でブロックに切り出す
 				str_c = new string[]{":"};
-				// This branch reads textBox1.Text, not strIP. "fe80::1" splits into
+				// This branch reads the text before the first '%'. "fe80::1%eth0" splits into
 				// {"fe80","","1"}, which is one empty block and passes. More than one empty block
-				// before the last one fails.
-				str_token1 = textBox1.Text.Split(str_c, StringSplitOptions.None);
+				// between the first and the last one fails.
+				str_token1 = ip_str[0].Split(str_c, StringSplitOptions.None);
 				//８ブロック以下か？（１〜８ブロック)
 				if (str_token1.Length<=8) {
 					ai=0;
-					//最終ブロック以外で空のブロックを数える
-					for (i=0; i<str_token1.Length-1; i++) {
+					//先頭と最終ブロック以外で空のブロックを数える
+					for (i=1; i<str_token1.Length-1; i++) {
 						//空のブロック数をカウントする
 						if (str_token1[i]==string.Empty) {
 							ai++;
@@ -485,28 +485,29 @@ namespace HostSonar
 						}
 					}
 
-					// After the loop, i equals Length-1, so this is the final block. Only the
-					// final block is checked for hex digits, and only lowercase a-f is accepted.
-					ip_c = str_token1[i].ToCharArray();
+					// Every block is checked for hex digits, in either case.
+					foreach (string str_block in str_token1) {
+						ip_c = str_block.ToLower().ToCharArray();
 
-					//最終ブロックが4文字以下である場合
-					if (ip_c.Length<=4) {
-						//最終ブロックの文字を確認する。
-						for (i=0; i<ip_c.Length; i++) {
-							//数値部分か？
-							if (ip_c[i]<'0' || ip_c[i]>'9') {
-								//文字か？
-								if (ip_c[i]<'a' || ip_c[i]>'f') {
-									//異常ならハズレ
-									bRT=false;
-									break;
+						//ブロックが4文字以下である場合
+						if (ip_c.Length<=4) {
+							//ブロックの文字を確認する。
+							for (i=0; i<ip_c.Length; i++) {
+								//数値部分か？
+								if (ip_c[i]<'0' || ip_c[i]>'9') {
+									//文字か？
+									if (ip_c[i]<'a' || ip_c[i]>'f') {
+										//異常ならハズレ
+										bRT=false;
+										break;
+									}
 								}
 							}
 						}
-					}
-					else {
-						//４文字より大きい場合エラーにする。
-						bRT=false;
+						else {
+							//４文字より大きい場合エラーにする。
+							bRT=false;
+						}
 					}
 				}
 				else {

@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using System.Threading;
 using System.Runtime.InteropServices;
 using System.Diagnostics;
+using System.Runtime.CompilerServices;
 
 namespace HostSonar
 {
@@ -81,9 +82,14 @@ namespace HostSonar
 			}
 			//ログ格納シートをクリアする
 			asLogStack = null;
-			//構造体のメモリを解放する
+			//構造体の文字列と構造体のメモリを解放する
 			if (host != null)
+			{
+				Marshal.FreeHGlobal((IntPtr)host->sHostAddress);
+				Marshal.FreeHGlobal((IntPtr)host->sAprPath);
+				Marshal.FreeHGlobal((IntPtr)host->sMailBody);
 				Marshal.FreeHGlobal((IntPtr)host);
+			}
 		}
 
 		//IPアドレスを取得する
@@ -237,7 +243,8 @@ namespace HostSonar
 			LogUpdate(msg);
 		}
 
-		//ログスタックにデータを積む処理
+		//ログスタックにデータを積む処理(Pingスレッドから呼ばれるのでLogPopと排他する)
+		[MethodImpl(MethodImplOptions.Synchronized)]
 		private void LogPush(string str)
 		{
 			int i;
@@ -263,6 +270,7 @@ namespace HostSonar
 		}
 
 		//ログスタックからデータを取り出す処理
+		[MethodImpl(MethodImplOptions.Synchronized)]
 		public string LogPop()
 		{
 			// Returns the newest entry first (last in, first out). An empty stack returns
@@ -341,6 +349,9 @@ namespace HostSonar
 			{
 				//起動する
 				icur = Process.Start(Marshal.PtrToStringAnsi((IntPtr)host->sAprPath));
+				//プロセスのハンドルを解放する
+				if (icur != null)
+					icur.Dispose();
 			}
 			catch (Exception ex)
 			{

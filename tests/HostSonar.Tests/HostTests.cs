@@ -51,7 +51,7 @@ namespace HostSonar.Tests
 		[Fact]
 		public void ChangeFillsTheDialogAndMovesTheHostToItsNewAddress()
 		{
-			WriteIni("[127.0.0.1]", "ICON_INDEX=1", "PING_DISTANCE=30");
+			WriteIni("[127.0.0.1]", "ICON_INDEX=1", "PING_DISTANCE=30", "[127.0.0.10]");
 			Run(() => {
 				Form1 f = Start();
 				f.Show();
@@ -67,8 +67,9 @@ namespace HostSonar.Tests
 				Call(list, "OnDoubleClick", EventArgs.Empty);
 				Assert.Equal("127.0.0.1", shown);
 				Assert.Equal(30, interval);
-				Assert.Equal("127.0.0.2", list.Items[0].Text);
-				Assert.Equal(0, list.Items[0].ImageIndex);
+				// The new address sorts after 127.0.0.10, and the pane follows the changed host.
+				Assert.Equal(new[] { "127.0.0.10", "127.0.0.2" }, new[] { list.Items[0].Text, list.Items[1].Text });
+				Assert.Equal(0, list.Items[1].ImageIndex);
 				Assert.Equal("127.0.0.2", Get<ListView>(f, "lstvProperty").Items[0].Text);
 				f.Close();
 			});

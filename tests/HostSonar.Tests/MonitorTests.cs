@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -107,6 +110,26 @@ namespace HostSonar.Tests
 				Assert.Equal(0, mh.host->nMonitorCount);
 				f.Close();
 			});
+		}
+
+		[Fact]
+		public void LogLinesFromThePingThreadAreNeitherLostNorRepeatedWhileTheTimerTakesThem()
+		{
+			MyHostClass mh = new MyHostClass();
+			List<string> taken = new List<string>();
+			Thread pinger = new Thread(() => {
+				for (int i = 0; i < 20000; i++)
+					Call(mh, "LogUpdate", "line" + i);
+			});
+			pinger.Start();
+			bool running;
+			do {
+				running = pinger.IsAlive;
+				for (string line = mh.LogPop(); line != string.Empty; line = mh.LogPop())
+					taken.Add(line);
+			} while (running);
+			Assert.Equal(20000, taken.Count);
+			Assert.Equal(20000, taken.Distinct().Count());
 		}
 
 		[Fact]

@@ -245,6 +245,20 @@ namespace HostSonar.Tests
 				Assert.Equal(new[] { "アドレスが登録されていません", "IPアドレスが未入力です", "IPアドレスが不正です",
 					"IPアドレスが重複しています", "本文が未入力です" }, Boxes.ToArray());
 				Assert.Equal(new[] { "127.0.0.2,1" }, ms.GetDestList());
+
+				// IPv6: every block is checked, and a leading "::" is one empty block.
+				MessageSetting v6 = new MessageSetting();
+				v6.SetIPv6Flg(true);
+				Answer("MessageSetting", d => {
+					foreach (string a in new[] { "zz::1", "1:12345::1", "::1" }) {
+						Get<TextBox>(d, "textBox1").Text = a;
+						Get<Button>(d, "button3").PerformClick();
+					}
+					Get<Button>(d, "button2").PerformClick();
+				});
+				v6.ShowDialog();
+				Assert.Equal(new[] { "IPアドレスが不正です", "IPアドレスが不正です" }, Boxes.Skip(5).ToArray());
+				Assert.Equal(new[] { "::1,1" }, v6.GetDestList());
 			});
 		}
 	}
