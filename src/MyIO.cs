@@ -164,9 +164,8 @@ namespace HostSonar
 				
 					for ( i = 0 ; i < temp4.Length ; i++)
 					{
-						c = temp4[i].ToCharArray() ;
-						// Each group is at most 4 characters, all lowercase hex; uppercase A-F is
-						// rejected.
+						c = temp4[i].ToLower().ToCharArray() ;
+						// Each group is at most 4 characters, all hex digits, in either case.
 						if ( c.Length  <= 4){
 							for ( j = 0 ; j < c.Length ; j++)
 							{
@@ -370,8 +369,8 @@ namespace HostSonar
 					continue ;
 				}
 
-				//IPアドレス形式チェック
-				if ( IPAddressCheck( temp[0], 0) == false ){
+				//IPアドレス形式チェック(IPv4かIPv6)
+				if ( IPAddressCheck( temp[0], 0) == false && IPAddressCheck( temp[0], 1) == false ){
 					continue ;
 				}
 				//宛先リスト要素に値を入れていく

@@ -155,7 +155,7 @@ namespace HostSonar.Tests
 			Assert.True(ok("fe80::1%eth0"));
 			Assert.False(ok("1::2::3"));
 			Assert.False(ok("12345::1"));
-			Assert.False(ok("FE80::1"));
+			Assert.True(ok("FE80::1"));
 		}
 	}
 }

@@ -127,15 +127,16 @@ namespace HostSonar.Tests
 			string sent = Path.Combine(dir, "sent");
 			Environment.SetEnvironmentVariable("PATH", Path.Combine(stubs, "stubs") + ":" + Environment.GetEnvironmentVariable("PATH"));
 			Environment.SetEnvironmentVariable("NET_SEND_LOG", sent);
-			WriteIni(HostIni("unused", "EN_LANMES=1", "MES_LISTCOUNT=3", "Mes_Dest0=127.0.0.2,1", "Mes_Dest1=127.0.0.3,0",
-				"Mes_Dest2=127.0.0.4,1", "MESSAGE=host is back"));
+			WriteIni(HostIni("unused", "EN_LANMES=1", "MES_LISTCOUNT=4", "Mes_Dest0=127.0.0.2,1", "Mes_Dest1=127.0.0.3,0",
+				"Mes_Dest2=127.0.0.4,1", "Mes_Dest3=::1,1", "MESSAGE=host is back"));
 			Run(() => {
 				Form1 f = Start();
 				Recover(f);
-				WaitFor(() => File.Exists(sent) && File.ReadAllLines(sent).Length == 2);
+				WaitFor(() => File.Exists(sent) && File.ReadAllLines(sent).Length == 3);
 				f.Close();
 			});
-			Assert.Equal(new[] { "127.0.0.2 host is back", "127.0.0.4 host is back" }, File.ReadAllLines(sent).OrderBy(l => l).ToArray());
+			Assert.Equal(new[] { "127.0.0.2 host is back", "127.0.0.4 host is back", "::1 host is back" },
+				File.ReadAllLines(sent).OrderBy(l => l, StringComparer.Ordinal).ToArray());
 		}
 
 		[Fact]
