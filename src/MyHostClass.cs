@@ -206,6 +206,7 @@ namespace HostSonar
 		//ホストログ通知処理
 		private unsafe void LogPing(int nState) {
 			string msg=null;
+			int nOld;
 			msg = string.Empty;
 
 			//状態に変化がないとき
@@ -234,13 +235,14 @@ namespace HostSonar
 					msg = GetIP() + "接続から非接続に変わりました";
 				}
 			}
-			//通信状態報告関数
-			if (host->nSwitchPing != 0 && msg != string.Empty)
-				this.ErrorNotice(msg);
-
-			//リストに転送する
+			//リストに転送する(通知のメッセージBoxを待つ間に次のPingが同じ変化を通知しないよう、先に転送する)
+			nOld = host->nSwitchPing;
 			host->nSwitchPing = nState;
 			LogUpdate(msg);
+
+			//通信状態報告関数
+			if (nOld != 0 && msg != string.Empty)
+				this.ErrorNotice(msg);
 		}
 
 		//ログスタックにデータを積む処理(Pingスレッドから呼ばれるのでLogPopと排他する)

@@ -100,6 +100,32 @@ namespace HostSonar.Tests
 		}
 
 		[Fact]
+		public void AChangeIsLoggedAndNotifiedOnceWhileItsMessageBoxWaits()
+		{
+			string script = Path.Combine(dir, "related.sh"), mark = Path.Combine(dir, "mark");
+			File.WriteAllText(script, "#!/bin/sh\necho started >> " + mark + "\n");
+			Process.Start("chmod", "+x " + script).WaitForExit();
+			WriteIni(HostIni("unused", "EN_MBOX=1", "EN_APR=1", "ARPPATH=" + script));
+			Run(() => {
+				Form1 f = Start();
+				Host(f).host->nSwitchPing = 2;
+				HoldBoxes = true;
+				Click(f, "リストの更新UToolStripMenuItem");
+				WaitFor(() => File.Exists(mark));
+				// The next ping, while the box waits, finds no change and takes the change's log line.
+				Click(f, "リストの更新UToolStripMenuItem");
+				System.Threading.Thread.Sleep(1000);
+				Assert.EndsWith("127.0.0.1非接続から接続に変わりました", Get<ListView>(f, "lstvLog").Items[0].Text);
+				HoldBoxes = false;
+				WaitFor(() => Boxes.Count > 0);
+				System.Threading.Thread.Sleep(500);
+				Assert.Single(Boxes);
+				Assert.Single(File.ReadAllLines(mark));
+				f.Close();
+			});
+		}
+
+		[Fact]
 		public void RelatedProgramThatCannotStartGivesTheSystemErrorByMailAndMessageBox()
 		{
 			WriteIni(HostIni("syserr", "EN_APR=1", "ARPPATH=" + Path.Combine(dir, "missing"), "EN_MAIL=1", "INFO_SYSERR=1",

@@ -18,6 +18,8 @@ namespace HostSonar.Tests
 		static readonly List<KeyValuePair<string, Action<Form>>> answers = new List<KeyValuePair<string, Action<Form>>>();
 		public static readonly List<string> Boxes = new List<string>();
 		public static readonly Queue<DialogResult> BoxAnswers = new Queue<DialogResult>();
+		// While true, message boxes stay open and are not recorded.
+		public static volatile bool HoldBoxes;
 		public static readonly string Ini = MyIO.GetIniPath();
 
 		static Ui()
@@ -28,7 +30,7 @@ namespace HostSonar.Tests
 		protected Ui()
 		{
 			File.Delete(Ini);
-			lock (answers) { answers.Clear(); Boxes.Clear(); BoxAnswers.Clear(); }
+			lock (answers) { answers.Clear(); Boxes.Clear(); BoxAnswers.Clear(); HoldBoxes = false; }
 		}
 
 		public virtual void Dispose()
@@ -71,6 +73,8 @@ namespace HostSonar.Tests
 					return;
 				top = Application.OpenForms[Application.OpenForms.Count - 1];
 				if (top.GetType().Name == "MessageBoxForm") {
+					if (HoldBoxes)
+						return;
 					Boxes.Add(Get<string>(top, "msgbox_text"));
 					top.DialogResult = BoxAnswers.Count > 0 ? BoxAnswers.Dequeue() : DialogResult.OK;
 					return;
