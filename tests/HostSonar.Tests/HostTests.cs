@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.Windows.Forms;
 using Xunit;
 
@@ -123,6 +124,19 @@ namespace HostSonar.Tests
 				int state = Array.IndexOf(names, "状態");
 				Assert.Equal("未確認", values[state]);
 				Assert.Equal(0, pane.Items[state].ImageIndex);
+				// The first column's sub-item leaves the value that DrawItem drew in place.
+				using (Bitmap bmp = new Bitmap(pane.Width, 16))
+				using (Graphics g = Graphics.FromImage(bmp)) {
+					Rectangle row = new Rectangle(0, 0, pane.Width, 16);
+					ListViewItem item = pane.Items[state];
+					Call(f, "lstvProperty_DrawItem", pane, new DrawListViewItemEventArgs(g, item, row, state, 0));
+					Color[] drawn = new Color[bmp.Width];
+					for (int x = 0; x < bmp.Width; x++)
+						drawn[x] = bmp.GetPixel(x, 8);
+					Call(f, "lstvProperty_DrawSubItem", pane, new DrawListViewSubItemEventArgs(g, row, item, item.SubItems[0], state, 0, pane.Columns[0], 0));
+					for (int x = 0; x < bmp.Width; x++)
+						Assert.Equal(drawn[x], bmp.GetPixel(x, 8));
+				}
 				f.Close();
 			});
 		}
