@@ -929,19 +929,19 @@ namespace HostSonar
 
                         mh.CheckHost(update_flg);
                         res = "test";
-                        if (Module1.kf)
+                        if (Module1.bLogPopEnable)
                         {
                             while (res != String.Empty)
                             {
-                                if (Module1.kf)
+                                if (Module1.bLogPopEnable)
                                 {
                                     res = mh.LogPop();
                                     if (res != String.Empty)
                                     {
-                                        Module1.kf = false;
+                                        Module1.bLogPopEnable = false;
                                         LogUpdate(res);
                                         SimpleLogUpdate(res);
-                                        Module1.kf = true;
+                                        Module1.bLogPopEnable = true;
                                     }
                                 }
                                 else
@@ -961,16 +961,16 @@ namespace HostSonar
             System.IO.StreamWriter sw = null;
             System.IO.FileInfo fi = null;
             String sFilePath = null;
-            sFilePath = Module1.mv(&(my_option->log_path.mc[0])) + "\\log." + nLogNum;
+            sFilePath = Module1.GetString(&(my_option->log_path.mc[0])) + "\\log." + nLogNum;
             try
             {
                 if (my_option->log_flg)
                 {
-                    if (!System.IO.Directory.Exists(Module1.mv(&(my_option->log_path.mc[0]))))
+                    if (!System.IO.Directory.Exists(Module1.GetString(&(my_option->log_path.mc[0]))))
                     {
                         if (MessageBox.Show("フォルダが存在しません。作成しますか？", "HostSonar", MessageBoxButtons.YesNo) == DialogResult.Yes)
                         {
-                            System.IO.Directory.CreateDirectory(Module1.mv(&(my_option->log_path.mc[0])));
+                            System.IO.Directory.CreateDirectory(Module1.GetString(&(my_option->log_path.mc[0])));
                         }
                         else
                         {
@@ -994,7 +994,7 @@ namespace HostSonar
                         if (fi.Length + str.Length * 2 > my_option->log_size * 1024)
                         {
                             nLogNum = (nLogNum + 1) % 3;
-                            sFilePath = Module1.mv(&(my_option->log_path.mc[0])) + "\\log." + nLogNum;
+                            sFilePath = Module1.GetString(&(my_option->log_path.mc[0])) + "\\log." + nLogNum;
                             sw = new System.IO.StreamWriter(sFilePath, false);
                         }
                         else
@@ -1226,7 +1226,7 @@ namespace HostSonar
             my_option->log_flg = MyConvStoB(mi.GetIniData(sec, "LOGCHECK", (str), ("0")));
             my_option->log_system_flg = MyConvStoB(mi.GetIniData(sec, "LOGSYSERRCHECK", (str), ("0")));
             my_option->log_size = int.Parse(mi.GetIniData(sec, "LOGSIZE", (str), ("1")));
-            Module1.mu(&(my_option->log_path.mc[0]), mi.GetIniData(sec, "LOGPATH", (str), (String.Empty)));
+            Module1.SetString(&(my_option->log_path.mc[0]), mi.GetIniData(sec, "LOGPATH", (str), (String.Empty)));
             ((IDisposable)(object)(mi)).Dispose();
         }
 
@@ -1267,7 +1267,7 @@ namespace HostSonar
             mi.SetSaveIniFile(sec, "LOGCHECK", MyConvBtoN(my_option->log_flg), str);
             mi.SetSaveIniFile(sec, "LOGSYSERRCHECK", MyConvBtoN(my_option->log_system_flg), str);
             mi.SetSaveIniFile(sec, "LOGSIZE", my_option->log_size, str);
-            mi.SetSaveIniFile(sec, "LOGPATH", Module1.mv(&(my_option->log_path.mc[0])), str);
+            mi.SetSaveIniFile(sec, "LOGPATH", Module1.GetString(&(my_option->log_path.mc[0])), str);
             ((IDisposable)(object)(mi)).Dispose();
         }
 

@@ -492,7 +492,7 @@ namespace HostSonar
 		//ホストの値を画面に設定する
 		public unsafe void SetData(MyHostStruct* host, string[] ipList, string[] asMail, string[] asList, string sMessage)
 		{
-			textBox1.Text = Module1.mv(host->sHostAddress);
+			textBox1.Text = Module1.GetString(host->sHostAddress);
 			checkBox1.Checked = host->nPingType != 0;
 			numericUpDown1.Value = host->nMonitorInterval;
 			numericUpDown2.Value = host->nTimeoutLimit;
@@ -501,10 +501,10 @@ namespace HostSonar
 			checkBox2.Checked = host->bComErrMessage;
 			checkBox3.Checked = host->bSysErrMessage;
 			checkBox4.Checked = host->bComErrApr;
-			textBox2.Text = Module1.mv(host->sAprPath);
+			textBox2.Text = Module1.GetString(host->sAprPath);
 			checkBox5.Checked = host->bComErrSendMessage;
 			checkBox6.Checked = host->bMailEnable;
-			textBox10.Text = Module1.mv(host->sMailBody);
+			textBox10.Text = Module1.GetString(host->sMailBody);
 			checkBox7.Checked = host->bSysErrMail;
 			checkBox8.Checked = host->bStartMail;
 			checkBox9.Checked = host->bClockMail;

@@ -11,16 +11,16 @@ namespace HostSonar
 		/// <summary>
 		/// ログの取り出しを許可するフラグ。取り出し中はfalseになる。
 		/// </summary>
-		public static bool kf = true;
+		public static bool bLogPopEnable = true;
 
 		//文字バッファの文字列を取得する
-		public static string mv(void* p)
+		public static string GetString(void* p)
 		{
 			return Marshal.PtrToStringAnsi((IntPtr)p);
 		}
 
 		//文字列を文字バッファに写す(終端の0も写す)
-		public static void mu(void* p, string str)
+		public static void SetString(void* p, string str)
 		{
 			IntPtr src = Marshal.StringToHGlobalAnsi(str);
 			byte* s = (byte*)src;

@@ -201,7 +201,7 @@ namespace HostSonar
 		//ホストの監視情報、メール設定、メッセージ設定をiniファイルに保存する(セクションはアドレス)
 		public unsafe void SetHostData(MyHostStruct* host, string[] asMail, string[] asMesList, string sMes, string sPath)
 		{
-			string sHostName = Module1.mv(host->sHostAddress);
+			string sHostName = Module1.GetString(host->sHostAddress);
 			string[] asKey = GetMailKeys();
 			int i;
 
@@ -214,10 +214,10 @@ namespace HostSonar
 			SetSaveIniFile(sHostName, sEN_MBox, Convert.ToInt32(host->bComErrMessage), sPath);
 			SetSaveIniFile(sHostName, sEN_SysErr, Convert.ToInt32(host->bSysErrMessage), sPath);
 			SetSaveIniFile(sHostName, sEN_APR, Convert.ToInt32(host->bComErrApr), sPath);
-			SetSaveIniFile(sHostName, strARPPath, Module1.mv(host->sAprPath), sPath);
+			SetSaveIniFile(sHostName, strARPPath, Module1.GetString(host->sAprPath), sPath);
 			SetSaveIniFile(sHostName, sEN_LANMes, Convert.ToInt32(host->bComErrSendMessage), sPath);
 			SetSaveIniFile(sHostName, sEN_Mail, Convert.ToInt32(host->bMailEnable), sPath);
-			SetSaveIniFile(sHostName, sText, Module1.mv(host->sMailBody), sPath);
+			SetSaveIniFile(sHostName, sText, Module1.GetString(host->sMailBody), sPath);
 			SetSaveIniFile(sHostName, sSysErr, Convert.ToInt32(host->bSysErrMail), sPath);
 			SetSaveIniFile(sHostName, sStartService, Convert.ToInt32(host->bStartMail), sPath);
 			SetSaveIniFile(sHostName, sExecuteTime, Convert.ToInt32(host->bClockMail), sPath);
@@ -256,7 +256,7 @@ namespace HostSonar
 			nSize = GetAddressList(pAdList, nCount, sHostName, sPath);
 			asList = new string[nSize];
 			for (int i = 0; i < nSize; i++) {
-				asList[i] = Module1.mv(&(pAdList + i)->MailAddress) + ((pAdList + i)->bProfile ? ",1" : ",0");
+				asList[i] = Module1.GetString(&(pAdList + i)->MailAddress) + ((pAdList + i)->bProfile ? ",1" : ",0");
 			}
 			Module1.delete(pAdList);
 			sMes = GetIniData(sHostName, sMessage, sPath, "");

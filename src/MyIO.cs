@@ -93,7 +93,7 @@ namespace HostSonar
 				// test. This offset must follow any change to the struct layout.
 				temp2 = *( MyHostStruct**)((byte*)temp + 132) ; //次のリスト位置へ
 
-				if ( Module1.mv(temp->sHostAddress) == sHostName){
+				if ( Module1.GetString(temp->sHostAddress) == sHostName){
 					ret = temp ;
 					sw = false ;
 
@@ -374,7 +374,7 @@ namespace HostSonar
 					continue ;
 				}
 				//宛先リスト要素に値を入れていく
-				Module1.mu(&(pAdList + nSize)->MailAddress, temp[0]);
+				Module1.SetString(&(pAdList + nSize)->MailAddress, temp[0]);
 				(pAdList + nSize)->bProfile = myStrToBool(temp[1],true);
 				// nSize grows only for accepted entries, so skipped keys leave no gaps.
 				nSize ++ ;

@@ -196,7 +196,7 @@ namespace HostSonar
 			checkBox4.Checked = op->log_flg;
 			checkBox5.Checked = op->log_system_flg;
 			numericUpDown2.Value = op->log_size;
-			textBox1.Text = Module1.mv(&(op->log_path.mc[0]));
+			textBox1.Text = Module1.GetString(&(op->log_path.mc[0]));
 		}
 
 		//画面の値をオプションに写す
@@ -209,7 +209,7 @@ namespace HostSonar
 			op->log_flg = checkBox4.Checked;
 			op->log_system_flg = checkBox5.Checked;
 			op->log_size = (int)numericUpDown2.Value;
-			Module1.mu(&(op->log_path.mc[0]), textBox1.Text);
+			Module1.SetString(&(op->log_path.mc[0]), textBox1.Text);
 		}
 	}
 }
