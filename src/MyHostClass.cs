@@ -277,7 +277,7 @@ namespace HostSonar
 		{
 			// Returns the newest entry first (last in, first out). An empty stack returns
 			// string.Empty.
-			string decoy=null;
+			string sLog=null;
 			string[] asBuf=null;
 			//ログが存在するかチェックする
 			if (asLogStack.Length <= 0)
@@ -286,7 +286,7 @@ namespace HostSonar
 			}
 
 			//ログから取り出す
-			decoy = this.asLogStack[asLogStack.Length - 1];
+			sLog = this.asLogStack[asLogStack.Length - 1];
 
 			//ログ格納クラスのサイズを変更する
 			asBuf = new string[asLogStack.Length-1];
@@ -305,7 +305,7 @@ namespace HostSonar
 
 			asBuf = null;
 
-			return decoy;
+			return sLog;
 		}
 
 		//ログ解説更新処理
@@ -345,15 +345,15 @@ namespace HostSonar
 		private unsafe void ErrorNoticeAPR()
 		{
 			Exception exc=null;
-			Process icur = null;
+			Process proc = null;
 			//例外処理
 			try
 			{
 				//起動する
-				icur = Process.Start(Marshal.PtrToStringAnsi((IntPtr)host->sAprPath));
+				proc = Process.Start(Marshal.PtrToStringAnsi((IntPtr)host->sAprPath));
 				//プロセスのハンドルを解放する
-				if (icur != null)
-					icur.Dispose();
+				if (proc != null)
+					proc.Dispose();
 			}
 			catch (Exception ex)
 			{
