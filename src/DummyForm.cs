@@ -47,11 +47,7 @@ namespace HostSonar
 		private void ReleaseComponents(){
 			if(components != null)
 			{
-				System.IDisposable disposable = components as System.IDisposable;
-				if(disposable != null)
-				{
-					disposable.Dispose();
-				}
+				components.Dispose();
 			}
 		}
 		#region Windows フォーム デザイナで生成されたコード

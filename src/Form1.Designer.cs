@@ -745,7 +745,7 @@ namespace HostSonar
                                 str = Path.Combine(Path.GetDirectoryName(str), "HostSonar.ini");
                                 MyIO mi = new MyIO();
                                 mi.ClearSaveIniFile(str_ip, str);
-                                ((IDisposable)(object)(mi)).Dispose();
+                                mi.Dispose();
                             }
                         }
                     }
@@ -792,7 +792,7 @@ namespace HostSonar
                             mi.ClearSaveIniFile(listView1.Items[i].Text, str);
                             //リスト分保存
                             mi.SetSaveIniFile("HOSTSONAR", "HOST_COUNT", (listView1.Items.Count - 1).ToString(), str);
-                            ((IDisposable)(object)(mi)).Dispose();
+                            mi.Dispose();
                             //リストの削除
                             ListViewDelete(i);
                         }
@@ -850,7 +850,7 @@ namespace HostSonar
             mv.StartPosition = FormStartPosition.CenterScreen;
             mv.ShowInTaskbar = false;
             mv.ShowDialog();
-            ((IDisposable)(object)(mv)).Dispose();
+            mv.Dispose();
         }
 
         private void Form1_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
@@ -1013,19 +1013,19 @@ namespace HostSonar
                 if (sw != null)
                 {
                     sw.Close();
-                    ((IDisposable)(object)(sw)).Dispose();
+                    sw.Dispose();
                 }
             }
         }
         unsafe private void SimpleLogUpdate(System.String str)
         {
-            long i;
+            System.Int32 i;
             System.Int32 nMax = my_option->log_max_num;//環境情報に保存してある数
             if (lstvLog.Items.Count >= nMax)
             {
                 for (i = lstvLog.Items.Count - 1; i > 0; i--)
                 {
-                    lstvLog.Items[(int)i].Text = lstvLog.Items[(int)i - 1].Text;
+                    lstvLog.Items[i].Text = lstvLog.Items[i - 1].Text;
                 }
                 lstvLog.Items[0].Text = str;
             }
@@ -1035,7 +1035,7 @@ namespace HostSonar
 
                 for (i = (lstvLog.Items.Count - 1); i > 0; i--)
                 {
-                    lstvLog.Items[(int)i].Text = lstvLog.Items[(int)i - 1].Text;
+                    lstvLog.Items[i].Text = lstvLog.Items[i - 1].Text;
                 }
                 lstvLog.Items[0].Text = str;
             }
@@ -1167,7 +1167,7 @@ namespace HostSonar
                     lstvProperty.Items[i].SubItems.Add(lv.Items[i].SubItems[1]);
                 }
             }
-            ((IDisposable)(object)(lv)).Dispose();
+            lv.Dispose();
         }
 
         private void MyAprExit()
@@ -1227,7 +1227,7 @@ namespace HostSonar
             my_option->log_system_flg = MyConvStoB(mi.GetIniData(sec, "LOGSYSERRCHECK", (str), ("0")));
             my_option->log_size = int.Parse(mi.GetIniData(sec, "LOGSIZE", (str), ("1")));
             Module1.SetString(&(my_option->log_path.mc[0]), mi.GetIniData(sec, "LOGPATH", (str), (String.Empty)));
-            ((IDisposable)(object)(mi)).Dispose();
+            mi.Dispose();
         }
 
         unsafe private void SaveHostSonarSetting()
@@ -1268,7 +1268,7 @@ namespace HostSonar
             mi.SetSaveIniFile(sec, "LOGSYSERRCHECK", MyConvBtoN(my_option->log_system_flg), str);
             mi.SetSaveIniFile(sec, "LOGSIZE", my_option->log_size, str);
             mi.SetSaveIniFile(sec, "LOGPATH", Module1.GetString(&(my_option->log_path.mc[0])), str);
-            ((IDisposable)(object)(mi)).Dispose();
+            mi.Dispose();
         }
 
 
@@ -1377,7 +1377,7 @@ namespace HostSonar
             black = new SolidBrush(System.Drawing.Color.Black);
             str = ((ListView)sender).Items[e.ItemIndex].Text;
             e.Graphics.DrawString(str, e.Item.Font, black, x, y);
-            ((IDisposable)(object)(black)).Dispose();
+            black.Dispose();
             e.DrawFocusRectangle();
         }
 
@@ -1396,7 +1396,7 @@ namespace HostSonar
                 System.Drawing.Rectangle sr = new Rectangle();
                 System.Drawing.RectangleF rct = (RectangleF)(e.Bounds);
                 e.Graphics.DrawString(str, e.Item.Font, black, rct);
-                ((IDisposable)(object)(black)).Dispose();
+                black.Dispose();
                 sr = e.Bounds;
                 e.DrawFocusRectangle(sr);
             }

@@ -43,7 +43,7 @@ namespace HostSonar
                     ListViewAdd(mh.GetIP(), mh.GetIconIndex(0));
                 }
             }
-            ((IDisposable)(object)(mi)).Dispose();
+            mi.Dispose();
 
             //サービス開始時のメールを送る
             for (Int32 i = 0; i < aryHostList.Length; i++)
@@ -73,7 +73,7 @@ namespace HostSonar
                     lstvLog.Items.RemoveAt(lstvLog.Items.Count - 1);
                 }
             }
-            ((IDisposable)(object)(os)).Dispose();
+            os.Dispose();
         }
     }
 }

@@ -600,7 +600,7 @@ namespace HostSonar
 			else if (Array.IndexOf(asIPList, textBox1.Text) >= 0) {
 				sError = "IPアドレスが重複しています";
 			}
-			((IDisposable)mi).Dispose();
+			mi.Dispose();
 
 			if (sError != null) {
 				textBox1.SelectAll();

@@ -62,7 +62,7 @@ namespace HostSonar
 				ret = true;
 			}
 			hs.Dispose();
-			((IDisposable)mi).Dispose();
+			mi.Dispose();
 			return ret;
 		}
 
@@ -113,7 +113,7 @@ namespace HostSonar
 		{
 			MyIO mi = new MyIO();
 			string[] asMail = mi.GetMailData(GetIP(), MyIO.GetIniPath());
-			((IDisposable)mi).Dispose();
+			mi.Dispose();
 
 			try {
 				//SMTPサーバ、ポート、送信者、宛先1〜3、件名の順
@@ -142,7 +142,7 @@ namespace HostSonar
 			string[] asDest;
 			MyIO mi = new MyIO();
 			string[] asList = mi.GetMesList(GetIP(), MyIO.GetIniPath(), out sMes);
-			((IDisposable)mi).Dispose();
+			mi.Dispose();
 
 			foreach (string s in asList) {
 				asDest = s.Split(',');
