@@ -58,11 +58,9 @@ namespace HostSonar
 		private void InitializeComponent()
 		{
 			this.components = new System.ComponentModel.Container() ;
-            System.Drawing.Size sz = new System.Drawing.Size(300, 300);
-            this.Size = sz;
+            this.Size = new System.Drawing.Size(300, 300);
 			this.Text = "DummyForm";
-            System.Windows.Forms.Padding pd = new System.Windows.Forms.Padding(0);
-            this.Padding = pd;
+            this.Padding = new System.Windows.Forms.Padding(0);
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 		}
 		#endregion

@@ -912,8 +912,6 @@ namespace HostSonar
             System.Int32 i;
             MyHostClass mh = null;
 
-            res = null;
-
             if (update_flg)
             {
                 ChangeCheckMode(update_flg);
@@ -1098,8 +1096,6 @@ namespace HostSonar
         {
             System.Drawing.Icon icn = null;
 
-            icn = null;
-
             if ((update_flg) && (HostSonarMode == 0))
             {
                 return;
@@ -1181,7 +1177,6 @@ namespace HostSonar
             MyIO mi = null;
             System.String sec;
 
-            str = null;
             mi = new MyIO();
             sec = "HOSTSONAR";
 
@@ -1236,7 +1231,6 @@ namespace HostSonar
             MyIO mi = null;
             System.String sec;
 
-            str = null;
             mi = new MyIO();
             sec = "HOSTSONAR";
             str = System.Windows.Forms.Application.ExecutablePath;
@@ -1393,12 +1387,9 @@ namespace HostSonar
             {
                 black = new SolidBrush(System.Drawing.Color.Black);
                 str = ((ListView)sender).Items[e.ItemIndex].SubItems[1].Text;
-                System.Drawing.Rectangle sr = new Rectangle();
-                System.Drawing.RectangleF rct = (RectangleF)(e.Bounds);
-                e.Graphics.DrawString(str, e.Item.Font, black, rct);
+                e.Graphics.DrawString(str, e.Item.Font, black, e.Bounds);
                 black.Dispose();
-                sr = e.Bounds;
-                e.DrawFocusRectangle(sr);
+                e.DrawFocusRectangle(e.Bounds);
             }
         }
 

@@ -139,12 +139,9 @@ namespace HostSonar
 			MyPingClass pin = null;
 			Thread th = null;
 			ThreadStart pinst = null;
-			string str=null;
 
 			//Pingを初期化する
 			pin = new MyPingClass();
-			//IPアドレスのコピー
-			str = GetIP();
 			//Ping発射スレッドを設定する
 			pin.SetMember(host->nPingCount, GetIP(), host->nTimeMonitoring, host->nTimeCycle, host->nTimeoutLimit, host->nPingType);
 			//Ping発射デリゲートを宣言する
@@ -344,7 +341,6 @@ namespace HostSonar
 		//関連プログラム起動を行なう処理
 		private unsafe void ErrorNoticeAPR()
 		{
-			Exception exc=null;
 			Process proc = null;
 			//例外処理
 			try
@@ -357,10 +353,8 @@ namespace HostSonar
 			}
 			catch (Exception ex)
 			{
-				//例外を保持する
-				exc = ex;
 				//エラーを通知する
-				SystemErrorNotice(exc.Message);
+				SystemErrorNotice(ex.Message);
 			}
 		}
 

@@ -393,23 +393,18 @@ namespace HostSonar
 		private string myIntToStr( int num)
 		{
 			string temp = null;
-			string ret;
 			
 			// Keeps the last two characters: 7 gives "07", 123 gives "23", -5 gives "-5".
 			temp = "00" + num ;
 			temp = temp.Substring( temp.Length - 2, 2);
 						
-			ret = temp;
-						
-			return ret ;
+			return temp ;
 		}
 
 		
 
 		private void InitIniVariable()
 		{
-			string temp = null;
-
 			// These strings are the INI key names read and written on disk. Renaming one stops
 			// existing files from matching.
 			sIniKeyICMPVer = "ICMP_VERSION";
@@ -461,9 +456,6 @@ namespace HostSonar
 			sCheckPing = "PING_CHECK";
 			sCheckTcp = "TCP_CHECK";
 			sCheckUdp = "UDP_CHECK";
-
-			// The executable path is read into a local and not kept.
-			temp = Application.ExecutablePath;	//EXEまでのパス
 
 		}			
 		
