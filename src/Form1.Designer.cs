@@ -1182,9 +1182,9 @@ namespace HostSonar
 
             str = System.Windows.Forms.Application.ExecutablePath;
             str = Path.Combine(Path.GetDirectoryName(str), "HostSonar.ini");
-            my_option->t_bar_flg = MyConvStoB(mi.GetIniData(sec, "TASKTRAY", (str), ("1")));
-            my_option->win_labelposmemory_flg = MyConvStoB(mi.GetIniData(sec, "RECWPOS", (str), ("0")));
-            my_option->win_sizelabelmemory_flg = MyConvStoB(mi.GetIniData(sec, "RECWSIZE", (str), ("0")));
+            my_option->t_bar_flg = MyConvStoB(mi.GetIniData(sec, "TASKTRAY", str, "1"));
+            my_option->win_labelposmemory_flg = MyConvStoB(mi.GetIniData(sec, "RECWPOS", str, "0"));
+            my_option->win_sizelabelmemory_flg = MyConvStoB(mi.GetIniData(sec, "RECWSIZE", str, "0"));
 
 
             System.Int32 _top;
@@ -1217,11 +1217,11 @@ namespace HostSonar
                 this.Size = new System.Drawing.Size(int.Parse(mi.GetIniData(sec, "RECWSIZE_X", str, this.Size.Width.ToString())), int.Parse(mi.GetIniData(sec, "RECWSIZE_Y", str, this.Size.Height.ToString())));
             }
 
-            my_option->log_max_num = int.Parse(mi.GetIniData(sec, "SIMLOGMAXNUM", (str), ("20")));
-            my_option->log_flg = MyConvStoB(mi.GetIniData(sec, "LOGCHECK", (str), ("0")));
-            my_option->log_system_flg = MyConvStoB(mi.GetIniData(sec, "LOGSYSERRCHECK", (str), ("0")));
-            my_option->log_size = int.Parse(mi.GetIniData(sec, "LOGSIZE", (str), ("1")));
-            Module1.SetString(&(my_option->log_path.mc[0]), mi.GetIniData(sec, "LOGPATH", (str), (String.Empty)));
+            my_option->log_max_num = int.Parse(mi.GetIniData(sec, "SIMLOGMAXNUM", str, "20"));
+            my_option->log_flg = MyConvStoB(mi.GetIniData(sec, "LOGCHECK", str, "0"));
+            my_option->log_system_flg = MyConvStoB(mi.GetIniData(sec, "LOGSYSERRCHECK", str, "0"));
+            my_option->log_size = int.Parse(mi.GetIniData(sec, "LOGSIZE", str, "1"));
+            Module1.SetString(&(my_option->log_path.mc[0]), mi.GetIniData(sec, "LOGPATH", str, String.Empty));
             mi.Dispose();
         }
 
@@ -1361,7 +1361,7 @@ namespace HostSonar
             e.DrawBackground();
             idx = ((ListView)sender).Items[e.ItemIndex].ImageIndex;
             x = 116;
-            y = e.Bounds.Bottom - (e.Bounds.Bottom - e.Bounds.Top);
+            y = e.Bounds.Top;
             //アイコンを描画
             if (idx != -1)
             {

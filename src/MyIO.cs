@@ -236,7 +236,7 @@ namespace HostSonar
 							return ret ;
 						}
 						temp[i] = str.Substring(0, j);
-						str = str.Remove( 0, j - 0 + 1);
+						str = str.Remove( 0, j + 1);
 					}
 
 					if ( str.Contains(".")){
