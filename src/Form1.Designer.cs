@@ -1,10 +1,7 @@
 using System;
-using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using System.Net.NetworkInformation;
-using System.Runtime.InteropServices;
 using System.IO;
 
 namespace HostSonar
@@ -16,9 +13,7 @@ namespace HostSonar
         /// </summary>
         private System.ComponentModel.IContainer components = null;
         private MyHostClass[] aryHostList = null;
-        [MarshalAs(UnmanagedType.I1)]
         private System.Boolean bLogFlg = false;
-        [MarshalAs(UnmanagedType.I1)]
         private System.Boolean bLogSystemFlg = false;
         private string sLogPath = null;
         private System.Int32 nLogType = 0;
@@ -45,7 +40,7 @@ namespace HostSonar
         /// 使用されているリソースをすべてクリーンアップします。
         /// </summary>
         /// <param name="disposing">マネージ リソースを破棄する場合は true を指定し、その他の場合は false です。</param>
-        protected override void Dispose([MarshalAs(UnmanagedType.U1)] System.Boolean disposing)
+        protected override void Dispose(System.Boolean disposing)
         {
             if (disposing)
             {
@@ -666,7 +661,7 @@ namespace HostSonar
             }
         }
 
-        private System.String[] GetIPList([MarshalAs(UnmanagedType.U1)] System.Boolean bUpdate, System.String sIP)
+        private System.String[] GetIPList(System.Boolean bUpdate, System.String sIP)
         {
             System.String[] str_rt = null;
             System.Int32 i;
@@ -906,7 +901,7 @@ namespace HostSonar
             MyExecuteTimerEvent(false);
         }
 
-        unsafe private void MyExecuteTimerEvent([MarshalAs(UnmanagedType.U1)] System.Boolean update_flg)
+        unsafe private void MyExecuteTimerEvent(System.Boolean update_flg)
         {
             System.String res = null;
             System.Int32 i;
@@ -1092,7 +1087,7 @@ namespace HostSonar
             ChangeCheckMode(false);
         }
 
-        private void ChangeCheckMode([MarshalAs(UnmanagedType.U1)] System.Boolean update_flg)
+        private void ChangeCheckMode(System.Boolean update_flg)
         {
             System.Drawing.Icon icn = null;
 
@@ -1266,7 +1261,7 @@ namespace HostSonar
         }
 
 
-        private System.Int32 MyConvBtoN([MarshalAs(UnmanagedType.U1)] System.Boolean flg)
+        private System.Int32 MyConvBtoN(System.Boolean flg)
         {
             System.Int32 nRet;
 
@@ -1282,7 +1277,6 @@ namespace HostSonar
         }
 
 
-        [return: MarshalAs(UnmanagedType.U1)]
         private System.Boolean MyConvStoB(System.String str)
         {
             System.Boolean bRet;

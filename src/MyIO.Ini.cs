@@ -139,14 +139,12 @@ namespace HostSonar
 			return -1;
 		}
 
-		[return: MarshalAs( UnmanagedType.U1)]
 		private unsafe bool myStrToInt( string str, int* nVal)
 		{
 			//数値に変換できればtrue
 			return int.TryParse(str, out *nVal);
 		}
 
-		[return: MarshalAs( UnmanagedType.U1)]
 		private bool myStrToBool( string str, bool bDefault)
 		{
 			int n;

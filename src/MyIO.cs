@@ -1,10 +1,4 @@
 using System;
-using System.Net.Sockets;
-using System.Windows.Forms;
-using System.Runtime.InteropServices;
-using System.Xml.Serialization;
-using System.Security.Cryptography;
-using HostSonar;
 
 namespace HostSonar
 {
@@ -112,7 +106,6 @@ namespace HostSonar
 		}
 		
 		
-		[return: MarshalAs( UnmanagedType.U1)]
 		internal bool IPAddressCheck( string sIP, int nICMP)
 		{
 			string[] temp = null ;
@@ -191,7 +184,6 @@ namespace HostSonar
 		}
 
 
-		[return: MarshalAs( UnmanagedType.U1)]
 		private bool IPv6TextCheck( char[] str)	//対象文字列の数値范囲外チェック
 		{
 			int i ;			
@@ -208,7 +200,6 @@ namespace HostSonar
 			return ret ;
 		}
 
-		[return: MarshalAs( UnmanagedType.U1)]
 		private bool IPAddressFormat( string str, int nICMP)	//IPアドレス形式チェック
 		{
 			bool ret = true ;
@@ -273,7 +264,6 @@ namespace HostSonar
 			// Non-zero nICMP always returns true here, because IPv6 is checked in IPAddressCheck.
 			return ret ;
 		}
-		[return: MarshalAs( UnmanagedType.U1)]
 		private bool TextErrorCheckColon( string str)	//対象文字列の数値范囲外チェック（区切り文字対応）
 		{
 			//区切り文字を入れた独自の方法
@@ -295,7 +285,6 @@ namespace HostSonar
 		return ret ;
 		}
 
-		[return: MarshalAs( UnmanagedType.U1)]
 		private unsafe bool myStrToInt( string str, int* nVal, int nMin, int nMax, int nDefault)
 		{
 			//上下限つきはデフォルト値強制セード付き
@@ -318,7 +307,6 @@ namespace HostSonar
 			return ret ;
 		}
 
-		[return: MarshalAs( UnmanagedType.U1)]
 		private unsafe bool myStrToInt( string str, int* nVal, int nMin, int nMax)
 		{
 			//上下限つき
