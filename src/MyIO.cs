@@ -76,27 +76,22 @@ namespace HostSonar
 			// Returns null when the name is not found, including when the list is empty
 			// (start_host equals end_host).
 			MyHostStruct* ret = null ;
-			bool sw = true ;
 			MyHostStruct* temp = start_host ;
 			MyHostStruct* temp2 ;
 			
 			// end_host works as a sentinel: it is never compared by name, so a host stored there
 			// cannot be found.
-			while ( (IntPtr)temp != (IntPtr)end_host){
+			while ( temp != end_host){
 				// The next pointer sits 132 bytes into MyHostStruct, and is read before the name
 				// test. This offset must follow any change to the struct layout.
 				temp2 = *( MyHostStruct**)((byte*)temp + 132) ; //次のリスト位置へ
 
 				if ( Module1.GetString(temp->sHostAddress) == sHostName){
 					ret = temp ;
-					sw = false ;
 
 					break ;
 				}
 				temp = temp2 ;
-			}
-			if ( sw){
-				ret = null ;
 			}
 		
 			
