@@ -1060,7 +1060,7 @@ namespace HostSonar
 
         private void 終了XToolStripMenuItem1_Click(object sender, EventArgs e)
         {
-            System.Windows.Forms.Application.Exit();
+            this.Close();
         }
 
         private void hostToolStripMenuItem_Click(object sender, EventArgs e)
@@ -1163,7 +1163,7 @@ namespace HostSonar
 
         private void MyAprExit()
         {
-            System.Windows.Forms.Application.Exit();
+            this.Close();
         }
 
         unsafe private void LoadHostSonarSetting()

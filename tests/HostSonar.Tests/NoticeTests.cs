@@ -112,10 +112,11 @@ namespace HostSonar.Tests
 				HoldBoxes = true;
 				Click(f, "リストの更新UToolStripMenuItem");
 				WaitFor(() => File.Exists(mark));
-				// The next ping, while the box waits, finds no change and takes the change's log line.
+				// The next ping, while the box waits, finds no change and takes the change's log line,
+				// before or after the start line.
 				Click(f, "リストの更新UToolStripMenuItem");
 				System.Threading.Thread.Sleep(1000);
-				Assert.EndsWith("127.0.0.1非接続から接続に変わりました", Get<ListView>(f, "lstvLog").Items[0].Text);
+				Assert.Single(Get<ListView>(f, "lstvLog").Items.Cast<ListViewItem>(), i => i.Text.EndsWith("127.0.0.1非接続から接続に変わりました"));
 				HoldBoxes = false;
 				WaitFor(() => Boxes.Count > 0);
 				System.Threading.Thread.Sleep(500);

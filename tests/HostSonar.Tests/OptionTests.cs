@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 
@@ -45,13 +46,17 @@ namespace HostSonar.Tests
 		[Fact]
 		public void MinimizingGoesToTheTrayAndItsMenuRestoresOrExits()
 		{
-			WriteIni("[HOSTSONAR]", "TASKTRAY=1");
+			WriteIni("[HOSTSONAR]", "TASKTRAY=1", "RECWPOS=1");
 			Run(() => {
 				Form1 f = Start();
 				ToolStripMenuItem restore = Get<ToolStripMenuItem>(f, "hostToolStripMenuItem");
 				ContextMenuStrip menu = Get<ContextMenuStrip>(f, "contextMenuStrip2");
-				// Xvfb has no window manager to minimize a shown window: the form is minimized
-				// before it is shown, and its Resize is raised as the window manager would.
+				// Xvfb has no window manager to minimize a shown window: the window is made but not
+				// shown, so that it keeps the minimized state, and its Resize is raised as the window
+				// manager would.
+				IntPtr window = f.Handle;
+				f.Left = 150;
+				f.Top = 120;
 				f.WindowState = FormWindowState.Minimized;
 				Call(f, "OnResize", EventArgs.Empty);
 				Assert.False(f.ShowInTaskbar);
@@ -63,10 +68,15 @@ namespace HostSonar.Tests
 				Assert.True(f.ShowInTaskbar);
 				Call(menu, "OnOpening", new System.ComponentModel.CancelEventArgs());
 				Assert.False(restore.Available);
-				f.Show();
+				f.WindowState = FormWindowState.Minimized;
+				Call(f, "OnResize", EventArgs.Empty);
+				// As after a real minimize, the window is not in Application.OpenForms (here because it
+				// was never shown), so only closing it saves the settings.
+				Assert.DoesNotContain(f, Application.OpenForms.Cast<Form>());
 				Click(f, "終了XToolStripMenuItem1");
 				WaitFor(() => f.IsDisposed);
 			});
+			Assert.Equal("150", IniData("HOSTSONAR", "RECWPOS_W"));
 		}
 
 		[Fact]
