@@ -1060,7 +1060,7 @@ namespace HostSonar
 
         private void 終了XToolStripMenuItem1_Click(object sender, EventArgs e)
         {
-            this.Close();
+            MyAprExit();
         }
 
         private void hostToolStripMenuItem_Click(object sender, EventArgs e)
